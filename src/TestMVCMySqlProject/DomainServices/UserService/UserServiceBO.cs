@@ -79,6 +79,7 @@ namespace TestMvcMySqlProject.DomainServices.HcAc
                 {
                     HcAcUser.HcAcUser = _Entities.hcusers
                         .First(i => i.Id == HcAcUser.HcAcUser.Id);
+                    HcAcUser.HcAcUser.hcusertype = HcAcUser.HcAcUser.hcusertype;
                     HcAcUser.Success = true;
                     HcAcUser.Message = "User Selected successfully";
                 }

@@ -1,0 +1,1 @@
+<%@ Application Inherits="TestMvcMySqlProject.MvcApplication" Language="C#" %>
