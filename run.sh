@@ -26,7 +26,7 @@ fastcgi-mono-server4 /applications=/:"$ROOT/src/TestMVCMySqlProject" /socket=tcp
 pids+=($!)
 nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -g "pid $STATE/nginx.pid; error_log $STATE/nginx.log;" &
 pids+=($!)
-for i in $(seq 120); do curl -s -o /dev/null http://127.0.0.1:8080/ && break; sleep 1; done
+for i in $(seq 120); do curl -sf -o /dev/null http://127.0.0.1:8080/ && break; sleep 1; done
 echo "Serving http://127.0.0.1:8080/"
 
 if [ "${1:-}" = test ]; then
