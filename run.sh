@@ -4,7 +4,7 @@
 set -eu
 cd "$(dirname "$0")"
 ROOT=$PWD STATE=$PWD/.run SOCK=$PWD/.run/mysqld.sock
-missing=$(for p in mono-complete mono-fastcgi-server4 nginx-light mariadb-server; do dpkg -s $p >/dev/null 2>&1 || echo $p; done)
+missing=$(for p in mono-complete mono-fastcgi-server4 nginx-light mariadb-server curl; do dpkg -s $p >/dev/null 2>&1 || echo $p; done)
 if [ -n "$missing" ]; then apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y $missing; fi
 
 mkdir -p "$STATE"
