@@ -30,7 +30,7 @@ for i in $(seq 120); do curl -sf -o /dev/null http://127.0.0.1:8080/ && break; s
 echo "Serving http://127.0.0.1:8080/"
 
 if [ "${1:-}" = test ]; then
-    dotnet test tests/ && status=0 || status=$?
-    exit $status
+    dotnet test tests/
+    exit
 fi
 wait
