@@ -29,6 +29,7 @@ namespace TestMVCMySqlProject.Tests
         {
             string name = Site.NewName();
             string list = CreateThroughForm(name, "");
+            Assert.Contains("Input string was not in a correct format.", list);
             Assert.Contains("Users Selected successfully", list);
             Assert.DoesNotContain(name, list);
         }
@@ -50,6 +51,9 @@ namespace TestMVCMySqlProject.Tests
             string id = IdOf(name);
             Assert.Contains("name=\"UserName\" value=\"" + name + "\"", Site.Post("HcAc/ModifyUser", "UserId", id));
             string renamed = Site.NewName();
+            string failed = Site.Post("HcAc/UpdateUser", "UserId", id, "UserName", renamed, "UserType", "3", "UserEmail", "x@example.org", "UserAge", "", "UserGender", "M");
+            Assert.Contains("Input string was not in a correct format.", failed);
+            Assert.DoesNotContain(renamed, failed);
             string list = Site.Post("HcAc/UpdateUser", "UserId", id, "UserName", renamed, "UserType", "3", "UserEmail", "x@example.org", "UserAge", "52", "UserGender", "M");
             Assert.Contains("<td>" + id + "</td><td>" + renamed + "</td><td>Guest</td><td>x@example.org</td><td>52</td>", list);
         }

@@ -28,7 +28,7 @@ namespace TestMVCMySqlProject.Tests
             Assert.True((bool)created["Success"]);
             JToken user = created["HcAcUser"];
             Assert.True((long)user["Id"] > 0);
-            Assert.Equal(new object[] { name, "XYZ", 2, 30, "F", "User" },
+            Assert.Equal(new object[] { name, name + "pw", 2, 30, "F", "User" },
                 new object[] { (string)user["Name"], (string)user["Password"], (int)user["TypeId"], (int)user["Age"], (string)user["Gender"], (string)user["hcusertype"]["Name"] });
         }
 
@@ -46,9 +46,13 @@ namespace TestMVCMySqlProject.Tests
         public void UsersListEveryUserWithItsType()
         {
             long first = (long)Site.CreateUser(Site.NewName())["HcAcUser"]["Id"];
+            string typeless = Site.NewName();
+            Site.Sql("INSERT INTO hcuser (Name) VALUES ('" + typeless + "')");
             long second = (long)Site.CreateUser(Site.NewName())["HcAcUser"]["Id"];
             JObject users = JObject.Parse(Site.Get("HcAc/GetJsonUsers"));
             Assert.True((bool)users["Success"]);
+            Assert.Equal("Users Selected successfully", (string)users["Message"]);
+            Assert.Contains(users["HcAcUserList"], u => (string)u["Name"] == typeless && u["hcusertype"].Type == JTokenType.Null);
             JToken[] mine = users["HcAcUserList"].Where(u => (long)u["Id"] == first || (long)u["Id"] == second).ToArray();
             Assert.Equal(2, mine.Length);
             Assert.All(mine, u => Assert.Equal("User", (string)u["hcusertype"]["Name"]));
@@ -59,6 +63,8 @@ namespace TestMVCMySqlProject.Tests
         {
             string id = (string)Site.CreateUser(Site.NewName())["HcAcUser"]["Id"];
             string name = Site.NewName();
+            Assert.ThrowsAny<System.Exception>(() => Site.Get("HcAc/GetJsonUserAfterUpdate?UserId=" + id + "&UserName=" + name + "&UserType=3&UserEmail=u@example.org&UserAge=41&UserGender=M"));
+            Assert.DoesNotContain(name, Site.Get("HcAc/GetJsonUsers"));
             JObject updated = Site.Json("HcAc/GetJsonUserAfterUpdate", "UserId", id, "UserName", name, "UserType", "3", "UserEmail", "u@example.org", "UserAge", "41", "UserGender", "M");
             Assert.True((bool)updated["Success"]);
             Assert.Equal(name, (string)updated["HcAcUser"]["Name"]);
@@ -70,6 +76,8 @@ namespace TestMVCMySqlProject.Tests
         public void DeleteRemovesTheUserOnceThenAnswersEfsMessage()
         {
             string id = (string)Site.CreateUser(Site.NewName())["HcAcUser"]["Id"];
+            Assert.ThrowsAny<System.Exception>(() => Site.Get("HcAc/GetJsonUserAfterDelete?UserId=" + id));
+            Assert.Contains("\"Id\":" + id + ",", Site.Get("HcAc/GetJsonUsers"));
             JObject deleted = Site.Json("HcAc/GetJsonUserAfterDelete", "UserId", id);
             Assert.True((bool)deleted["Success"]);
             Assert.Equal("User removed successfully", (string)deleted["Message"]);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 
@@ -35,10 +36,16 @@ namespace TestMVCMySqlProject.Tests
             return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
         }
 
-        // A user made through GetJsonUserAfterCreate: its type 2, age 30.
+        // A statement run straight on the database that ./run.sh serves.
+        public static void Sql(string statement)
+        {
+            Process.Start("mariadb", new[] { "-h", "127.0.0.1", "-uhcapp", "-phcapp", "hcdb", "-e", statement }).WaitForExit();
+        }
+
+        // A user made through GetJsonUserAfterCreate: its type 2, age 30, password its name + "pw".
         public static JObject CreateUser(string name)
         {
-            return Json("HcAc/GetJsonUserAfterCreate", "UserName", name, "UserType", "2", "UserEmail", name + "@example.org", "UserAge", "30", "UserGender", "F");
+            return Json("HcAc/GetJsonUserAfterCreate", "UserName", name, "UserPassword", name + "pw", "UserType", "2", "UserEmail", name + "@example.org", "UserAge", "30", "UserGender", "F");
         }
     }
 }

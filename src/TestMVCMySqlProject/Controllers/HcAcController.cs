@@ -103,9 +103,11 @@ namespace TestMvcMySqlProject.Controllers
                 FillHcAcUserModel(model);
                 u.ModifyUser(model);
             }
-            catch
+            catch (Exception ex)
             {
+                model.Message = ex.Message;
             }
+            ViewBag.Message = model.Message;
             return PartialView("ListUsersPartial", GetUsers());
         }
 
@@ -132,9 +134,11 @@ namespace TestMvcMySqlProject.Controllers
                 UserServiceBO u = new UserServiceBO();
                 u.AddUser(model);
             }
-            catch
+            catch (Exception ex)
             {
+                model.Message = ex.Message;
             }
+            ViewBag.Message = model.Message;
             return PartialView("ListUsersPartial", GetUsers());
         }
 
@@ -164,9 +168,11 @@ namespace TestMvcMySqlProject.Controllers
                 FillHcAcUserModel(model);
                 u.ModifyUser(model);
             }
-            catch
+            catch (Exception ex)
             {
+                model.Message = ex.Message;
             }
+            ViewBag.Message = model.Message;
             return PartialView("ListUsersPartial", GetUsers());
         }
 
@@ -234,6 +240,7 @@ namespace TestMvcMySqlProject.Controllers
             return new ContentResult { Content = Newtonsoft.Json.JsonConvert.SerializeObject(HcAcUserTypeList), ContentType = "application/json" };
         }
 
+        [HttpPost()]
         public ContentResult GetJsonUserAfterUpdate()
         {
             HcAcUserModel HcAcUser = new HcAcUserModel();
@@ -265,7 +272,7 @@ namespace TestMvcMySqlProject.Controllers
             {
                 UserServiceBO u = new UserServiceBO();
                 FillHcAcUserModel(HcAcUser);
-                HcAcUser.HcAcUser.Password = "XYZ";
+                HcAcUser.HcAcUser.Password = GetParameterValue("UserPassword");
                 u.AddUser(HcAcUser);
                 u.GetUserJustCreated(HcAcUser);
             }
@@ -277,6 +284,7 @@ namespace TestMvcMySqlProject.Controllers
             return new ContentResult { Content = Newtonsoft.Json.JsonConvert.SerializeObject(HcAcUser), ContentType = "application/json" };
         }
 
+        [HttpPost()]
         public ContentResult GetJsonUserAfterDelete()
         {
             if (model == null)
@@ -315,8 +323,10 @@ namespace TestMvcMySqlProject.Controllers
             }
             catch (Exception ex)
             {
+                model = new HcAcUserModel();
                 model.Message = ex.Message;
                 model.Success = false;
+                return new ContentResult { Content = Newtonsoft.Json.JsonConvert.SerializeObject(model), ContentType = "application/json" };
             }
             return new ContentResult { Content = Newtonsoft.Json.JsonConvert.SerializeObject(GridProperties), ContentType = "application/json" };
         }

@@ -139,13 +139,14 @@ namespace TestMvcMySqlProject.DomainServices.HcAc
                     this.GetUserTypes(hcAcUserTypeList);
                     foreach (hcuser item in HcAcUserList.HcAcUserList)
                     {
-                        item.hcusertype = hcAcUserTypeList.HcAcUserTypeList.First(i => i.Id == item.TypeId);
+                        item.hcusertype = hcAcUserTypeList.HcAcUserTypeList.FirstOrDefault(i => i.Id == item.TypeId);
                     }
                 }
             }
             catch (Exception ex)
             {
                 HcAcUserList.Message = ex.Message;
+                HcAcUserList.Success = false;
             }
         }
 
