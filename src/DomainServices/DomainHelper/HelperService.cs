@@ -10,7 +10,7 @@ namespace TestMvcMySqlProject.DomainServices.DomainHelper
         {
             using (hcdbEntities dbHcdbEntities = new hcdbEntities())
             {
-                return (dbHcdbEntities.Set<T>().ToList()).Cast<T>().ToList();
+                return dbHcdbEntities.Set<T>().ToList();
             }
         }
     }
