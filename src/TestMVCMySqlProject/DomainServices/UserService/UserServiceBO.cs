@@ -42,7 +42,6 @@ namespace TestMvcMySqlProject.DomainServices.HcAc
                     HcAcUserToModify.Age = HcAcUser.HcAcUser.Age;
                     HcAcUserToModify.Gender = HcAcUser.HcAcUser.Gender;
                     _Entities.SaveChanges();
-                    _Entities.SaveChanges();
                     HcAcUser.Success = true;
                     HcAcUser.Message = "User updated successfully";
                 }
@@ -93,7 +92,7 @@ namespace TestMvcMySqlProject.DomainServices.HcAc
         public List<String> GetUserColumns()
         {
             List<String> lstReturn = new List<string>();
-            PropertyInfo[] properties = new hcuser().GetType().GetProperties();
+            PropertyInfo[] properties = typeof(hcuser).GetProperties();
             foreach (PropertyInfo item in properties)
             {
                 lstReturn.Add(item.Name);
