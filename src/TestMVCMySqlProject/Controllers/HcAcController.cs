@@ -25,8 +25,7 @@ namespace TestMvcMySqlProject.Controllers
             model.HcAcUser = new hcuser();
             try
             {
-                string strPrimaryKey;
-                strPrimaryKey = collection.Get("HcAcUser").ToString();
+                string strPrimaryKey = collection.Get("HcAcUser");
                 model.HcAcUser.Id = int.Parse(strPrimaryKey);
                 UserServiceBO u = new UserServiceBO();
                 u.RemoveUser(model);
@@ -125,8 +124,8 @@ namespace TestMvcMySqlProject.Controllers
             model.HcAcUser = new hcuser();
             try
             {
-                model.HcAcUser.Name = GetParameterValue("UserName"); ;
-                model.HcAcUser.Password = GetParameterValue("UserPassword"); ;
+                model.HcAcUser.Name = GetParameterValue("UserName");
+                model.HcAcUser.Password = GetParameterValue("UserPassword");
                 model.HcAcUser.TypeId = byte.Parse(GetParameterValue("UserType"));
                 model.HcAcUser.Email = GetParameterValue("UserEmail");
                 model.HcAcUser.Age = sbyte.Parse(GetParameterValue("UserAge"));
@@ -179,7 +178,7 @@ namespace TestMvcMySqlProject.Controllers
         private string GetParameterValue(string ParameterName)
         {
             if (Request.Params[ParameterName] != null)
-                return Request.Params[ParameterName].ToString();
+                return Request.Params[ParameterName];
             else 
                 return string.Empty;
         }
@@ -310,8 +309,7 @@ namespace TestMvcMySqlProject.Controllers
             try
             {
                 UserServiceBO u = new UserServiceBO();
-                List<string> _lstColumns = new List<string>();
-                _lstColumns = u.GetUserColumns();
+                List<string> _lstColumns = u.GetUserColumns();
                 GridProperties.NoOfColumns = _lstColumns.Count;
                 GridProperties.Columns = new List<ColumnProperties>();
                 foreach (var _ColumnName in _lstColumns)
